@@ -240,7 +240,7 @@ namespace UnityEngine
     public class RectTransform : Component
     {
         [NonSerialized]
-        internal RectTransform parent;
+        public RectTransform parent;
 
         [NonSerialized]
         internal List<RectTransform> children = new List<RectTransform>();
