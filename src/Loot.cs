@@ -38,8 +38,8 @@ public class Loot : MonoBehaviour
 
     /// <summary>
     /// Grog and GrogUpgrader differ only in that Grog also makes the button's parent visible. At
-    /// level 0 both spawn the grog instead of adding levels, so amount is ignored. Item does
-    /// nothing here.
+    /// level 0 both spawn the grog instead of adding levels, so amount is ignored. Item marks the
+    /// item slot at Index in PlayerHandler.ItemSlots found.
     /// </summary>
     public void giveLoot()
     {
@@ -96,6 +96,12 @@ public class Loot : MonoBehaviour
             }
 
             GameObject.Find("MultiBuy").GetComponent<MultibuyHandler>().X1ButtonHit();
+        }
+
+        if(LT == LootType.Item)
+        {
+            PH = GameObject.Find("PlayerHandler");
+            PH.GetComponent<PlayerHandler>().ItemSlots[Index].GetComponent<GrogItem>().found = true;
         }
     }
 }
