@@ -13,10 +13,10 @@ public static class Host
 {
     public const float FrameTime = 0.05f;
 
-    public static void Start(string saveFolder)
+    public static void Start(string saveFolder, Action build)
     {
         Application.persistentDataPath = saveFolder;
-        SceneManager.sceneBuilder = GameScene.Build;
+        SceneManager.sceneBuilder = build;
         SceneManager.LoadScene(0);
         Engine.RunFrame(FrameTime);
     }
@@ -64,7 +64,7 @@ public static class Host
 
     static void Main(string[] args)
     {
-        Start(args.Length > 0 ? args[0] : ".");
+        Start(args.Length > 0 ? args[0] : ".", GameScene.Build);
         Console.WriteLine(Screen());
         string line;
         while ((line = Console.ReadLine()) != null)

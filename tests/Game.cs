@@ -1,13 +1,12 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the example's scene as Host.Start does, in a save folder of the test's own; weights, when
+/// Starts the example's scene through Host.Start, in a save folder of the test's own; weights, when
 /// given, replace every world's RNGWeight before the scene wakes, so that the encounters are known.
 /// </summary>
 public static class Game
@@ -15,17 +14,14 @@ public static class Game
     public static string Play(double[] weights, string folder = null)
     {
         folder = folder ?? Directory.CreateTempSubdirectory("grog").FullName;
-        Application.persistentDataPath = folder;
-        SceneManager.sceneBuilder = () =>
+        Host.Start(folder, () =>
         {
             GameScene.Build();
             foreach (World world in UnityEngine.Object.FindObjectsOfType<World>())
             {
                 world.RNGWeight = weights;
             }
-        };
-        SceneManager.LoadScene(0);
-        Engine.RunFrame(Host.FrameTime);
+        });
         return folder;
     }
 

@@ -135,12 +135,17 @@ namespace UnityEngine
         internal static void Remove(GameObject gameObject)
         {
             Deactivate(gameObject);
+            Forget(gameObject);
+        }
+
+        static void Forget(GameObject gameObject)
+        {
             gameObject.destroyed = true;
             scene.Remove(gameObject);
             events.RemoveAll(e => e.animator.gameObject == gameObject);
             foreach (RectTransform child in gameObject.GetComponent<RectTransform>().children)
             {
-                Remove(child.gameObject);
+                Forget(child.gameObject);
             }
         }
 
@@ -149,10 +154,13 @@ namespace UnityEngine
         /// </summary>
         internal static void Load(Action build)
         {
-            foreach (GameObject gameObject in scene.ToList())
+            foreach (GameObject gameObject in scene)
             {
-                Remove(gameObject);
+                gameObject.destroyed = true;
             }
+            scene.Clear();
+            coroutines.Clear();
+            events.Clear();
             loaded = false;
             build();
             loaded = true;
