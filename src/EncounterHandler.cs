@@ -201,6 +201,10 @@ public class EncounterHandler : MonoBehaviour
 
             //Spawn in Encounter From NextWorld
             nextEncounter = nextWorld.randomChooser();
+            while (nextEncounter == null)
+            {
+                nextEncounter = nextWorld.randomChooser();
+            }
             currentScreens[currentScreens.Length - 1] = SpawnObject(nextEncounter);
 
         }
@@ -224,6 +228,10 @@ public class EncounterHandler : MonoBehaviour
 
             //Spawn in Encounter From NextWorld
             nextEncounter = nextWorld.randomChooser();
+            while (nextEncounter == null)
+            {
+                nextEncounter = nextWorld.randomChooser();
+            }
             currentScreens[currentScreens.Length - 1] = SpawnObject(nextEncounter);
 
         }

@@ -72,11 +72,10 @@ public class GoldUpdater : MonoBehaviour
         {
             goldString = (Gold / 1e+30).ToString("0.#") + " N";
         }
-        else if (Gold < 1e+35) //Decillion
+        else //Decillion and more
         {
             goldString = (Gold / 1e+33).ToString("0.#") + " D";
         }
-        // Amounts of 1e35 or more fall through every branch and return an empty string.
         if (Gold == 0)
         {
             goldString = "0";

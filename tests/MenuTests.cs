@@ -63,6 +63,6 @@ public class MenuTests
         {
             Assert.Equal("2.5 " + suffixes[i], formatter.formatGold(2.5 * System.Math.Pow(1000, i + 1)));
         }
-        Assert.Equal("", formatter.formatGold(1e36));
+        Assert.Equal("1000 D", formatter.formatGold(1e36));
     }
 }

@@ -15,7 +15,8 @@ public class WorldTests
     [Fact]
     public void AWorldIsBoughtThenSwappedToThroughTransitionsForwardAndBack()
     {
-        Game.Play(Game.NormalOnly);
+        // Draws of 10 or more choose no encounter: a swap draws again until it gets one.
+        Game.Play(new double[] { 10, 10 });
         PlayerHandler player = Game.Find<PlayerHandler>("PlayerHandler");
         EncounterHandler encounters = Game.Find<EncounterHandler>("EncounterHandler");
         Host.Click("World");
