@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class Loot : MonoBehaviour
 {
     public Sprite image;
-    public int             Index;
+    public int Index;
 
     private GameObject PH;
 
