@@ -67,9 +67,9 @@ public class MenuButtonManager : MonoBehaviour
     /// </summary>
     public void buttonReset()
     {
-        foreach(GameObject little in buttons)
+        foreach(GameObject button in buttons)
         {
-            little.GetComponent<Image>().color = Color.white;
+            button.GetComponent<Image>().color = Color.white;
         }
         ShopObjects.SetActive(false);
         WorldObjects.SetActive(false);
